@@ -240,5 +240,8 @@ public class ARAppControler : MonoBehaviour
     {
         arState = eARAppState.None;
         Debug.Log("Go Back to Home Screen");
+        gameObject.SetActive(false);
+        mainCamera.enabled = true;
+        ApplicationManager.Instance.GetCurrentScreenManager().LoadScreen("AppHomeScreen");
     }
 }

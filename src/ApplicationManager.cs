@@ -17,7 +17,7 @@ public class ApplicationManager : MonoBehaviour {
     private ScreenManager currentScreenManager;
 
     private SearchResponse.Responses currentResponse;
-    public EventIntControlier eventInitControler;
+    public EventSelection eventInitControler;
     SearchResponse.EventDataInfo currentRunningEvent;
 
     public ARAppControler arAppControler;

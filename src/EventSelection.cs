@@ -19,8 +19,8 @@ public class EventSelection : MonoBehaviour {
     public DranoLia.GUI.MainMenuScreenGUI _mainMenuScreen;
 
 
-	// Use this for initialization
-	void Start () {
+	// Called by ApplicationManager once this device is logged off.
+	public void Init () {
         uniqueDeviceId = SystemInfo.deviceUniqueIdentifier;
         // Dashes are removed from the device ID before it goes into the URL.
         uniqueDeviceId = uniqueDeviceId.Replace("-", string.Empty);
@@ -81,6 +81,8 @@ public class EventSelection : MonoBehaviour {
                     + Input.location.lastData.horizontalAccuracy + " "
                     + Input.location.lastData.timestamp);
 
+                lati = Input.location.lastData.latitude.ToString();
+                longi = Input.location.lastData.longitude.ToString();
                 isGetLocation = true;
 
             }
@@ -114,6 +116,7 @@ public class EventSelection : MonoBehaviour {
 
     private void OnResponseRecive (Responses response)
     {
+        ApplicationManager.Instance.OnResponseRecived(response);
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 using AlnoTro;
-using RxCommon;
 using LitJson;
 using DranoLia.Utility;
 using AlnoTro.MediaPlay;

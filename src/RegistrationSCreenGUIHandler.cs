@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 using AlnoTro;
-using RxCommon.Utility;
-using RxCommon;
 
 public class RegistrationSCreenGUIHandler : GUIItemsManager
 {

@@ -4,9 +4,9 @@ using AlnoTroUI;
 
 /// <summary>
 /// Holds at most one running screen, which LoadScreen and CloseScreenManger destroy before going
-/// on.
+/// on. Screens are instantiated from the prefabs in screens, by name; defaultScreen loads on start.
 /// </summary>
-public class ScreenMangerHandler : MonoBehaviour, IScreenMangerHandler {
+public class ScreenManager : MonoBehaviour, IScreenMangerHandler {
 
 
 	[SerializeField]
@@ -16,6 +16,13 @@ public class ScreenMangerHandler : MonoBehaviour, IScreenMangerHandler {
 	 List<GameObject> screens;
 
 	GUIScreen currentRunningScreen = null;
+	GameObject currentScreenObject;
+	public GUIItemsManager mcurGUIItemsManager;
+
+	void Start ()
+	{
+		LoadScreen (defaultScreen);
+	}
 
 	public GUIScreen CurrentRunningScreen ()
 	{
@@ -24,18 +31,22 @@ public class ScreenMangerHandler : MonoBehaviour, IScreenMangerHandler {
 
 	public void LoadScreen (string screenName)
 	{
-		if (currentRunningScreen != null) {
-			Destroy (currentRunningScreen);
+		if (currentScreenObject != null) {
+			Destroy (currentScreenObject);
 		}
 
-
-
+		currentScreenObject = Instantiate (screens.Find (screen => screen.name == screenName)) as GameObject;
+		currentRunningScreen = currentScreenObject.GetComponentInChildren<GUIScreen> ();
+		mcurGUIItemsManager = currentScreenObject.GetComponentInChildren<GUIItemsManager> ();
+		if (mcurGUIItemsManager != null) {
+			mcurGUIItemsManager._screenManager = this;
+		}
 	}
 
 	public void CloseScreenManger()
 	{
-		if (currentRunningScreen != null) {
-			Destroy (currentRunningScreen);
+		if (currentScreenObject != null) {
+			Destroy (currentScreenObject);
 		}
 
 

@@ -9,32 +9,32 @@ public class ServicesURLsHandler : MonoBehaviour {
 	
 	public string GetConnectionURL()
     {
-        return string.Empty;
+        return ApplicationManager.ServerIP + "api/connect.jsp";
     }
 
     public string GetAuthonticationURL()
     {
-        return string.Empty;
+        return ApplicationManager.ServerIP + "api/auth.jsp";
     }
 
     public string GetRegistrationURL()
     {
-        return string.Empty;
+        return ApplicationManager.ServerIP + "api/reg.jsp";
     }
 
     public string GetMediaInfoURL()
     {
-        return string.Empty;
+        return ApplicationManager.ServerIP + "api/mediaInfo.jsp";
     }
 
     public string GetSaveUserDataURL()
     {
-        return string.Empty;
+        return ApplicationManager.ServerIP + "api/save.jsp";
     }
 
     public string GetSendNotificationURL()
     {
-        return string.Empty;
+        return ApplicationManager.ServerIP + "api/sendmsg.jsp";
     }
 
     /// <summary>

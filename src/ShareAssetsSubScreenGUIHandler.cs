@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using LitJson;
-using RxCommon;
 using UnityEngine.UI;
 using AlnoTro;
 

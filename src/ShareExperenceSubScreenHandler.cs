@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using RxCommon;
 using UnityEngine.UI;
 using AlnoTro;
 

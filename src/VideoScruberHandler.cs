@@ -1,6 +1,4 @@
 using UnityEngine;
-using DranoLia.EventSystem;
-using AlnoTro.MediaHelpers;
 using UnityEngine.UI;
 
 

@@ -198,9 +198,9 @@ namespace AlnoTro {
                 type = eMediaTypes.Unity3DObject ;
             }
 
-            // Audio, image and 3D models carry mediaName. Every other type, video included, is
-            // parsed as TextMediaData.
-            if (type == eMediaTypes.AUDIO || type == eMediaTypes.IMAGE|| type == eMediaTypes.Unity3DObject) {
+            // Audio, video, image and 3D models carry mediaName. Every other type is parsed as
+            // TextMediaData.
+            if (type == eMediaTypes.AUDIO || type == eMediaTypes.VIDEO || type == eMediaTypes.IMAGE|| type == eMediaTypes.Unity3DObject) {
                returnedData= DownLoadableMediaData.GetObjectByJson(jsonStr);
             }
             else {

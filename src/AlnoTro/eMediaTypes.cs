@@ -15,6 +15,7 @@ namespace AlnoTro {
 		/// Unity3DObjectAndroid sits at the end as 10 rather than next to Unity3DObject, leaving
 		/// earlier values unchanged.
 		/// </summary>
-		Unity3DObjectAndroid = 10
+		Unity3DObjectAndroid = 10,
+		IMAGE = 11
 	}
 }

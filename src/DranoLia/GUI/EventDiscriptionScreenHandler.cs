@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using DranoLia.Utility;
 using AlnoTro;
-using TelmeNex;
 using AlnoTroUI;
 using System.Collections.Generic;
 using LitJson;

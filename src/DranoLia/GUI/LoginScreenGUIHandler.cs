@@ -4,7 +4,6 @@ using AlnoTro;
 using DranoLia.Utility;
 using AlnoTroUI;
 using System.Collections.Generic;
-using TelmeNex;
 using LitJson;
 using UnityEngine.UI;
 

@@ -1,0 +1,4 @@
+namespace AlnoTro {
+    public interface ILaunchData {
+    }
+}
