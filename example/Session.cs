@@ -116,7 +116,8 @@ namespace Example
                 button.OnPointerClick(new PointerEventData());
                 return null;
             }
-            GUITexture item = Visible<GUIItem>().Where(i => i.name == name).Select(i => i.guiTexture).FirstOrDefault(t => t != null);
+            GUITexture item = Visible<GUIItem>().Where(i => i.name == name).Select(i => i.guiTexture).FirstOrDefault(t => t != null)
+                ?? Visible<GUITexture>().FirstOrDefault(t => t.name == name);
             if (item == null) return "no button " + name;
             Vector3 centre = item.transform.position;
             Player.Tap(new Vector3(centre.x * Player.ScreenWidth, centre.y * Player.ScreenHeight, 0));
