@@ -39,11 +39,13 @@ namespace Example
             poll.OptionsObjects = new List<GUIText>();
             Options(prefab, "Option", poll.Buttons, poll.OptionsObjects);
             poll.AnserViewData = new List<AnswerVewObjectData>();
+            // Each result count sits beside its option text, so it moves with the option's layout.
             for (int i = 0; i < 4; i++)
             {
-                GUIText count = GText(prefab, "AnswerCount" + (i + 1), i % 2 == 0 ? 0.45f : 0.85f, 0.3f - 0.1f * (i / 2));
+                GameObject option = poll.OptionsObjects[i].gameObject;
+                GUIText count = GText(option, "AnswerCount" + (i + 1), 0.15f, 0);
                 count.gameObject.SetActive(false);
-                poll.AnserViewData.Add(new AnswerVewObjectData { BGObject = Obj("AnswerBG" + (i + 1), prefab, false), TextObject = count });
+                poll.AnserViewData.Add(new AnswerVewObjectData { BGObject = Obj("AnswerBG" + (i + 1), option, false), TextObject = count });
             }
             poll.leftButton = Item<GUIItemButton>(prefab, "LeftBt", 0.1f, 0.1f, 0.1f, 0.08f, "<");
             poll.rightButtton = Item<GUIItemButton>(prefab, "RightBt", 0.9f, 0.1f, 0.1f, 0.08f, ">");
@@ -97,8 +99,9 @@ namespace Example
             survey.Buttons = new List<GUIToggleButton>();
             survey.OptionsObjects = new List<GUIText>();
             Options(prefab, "SurveyOption", survey.Buttons, survey.OptionsObjects);
-            survey.SubmitButtonScr = Item<GUIItemButton>(prefab, "EnterBT", 0.4f, 0.1f, 0.2f, 0.08f, "Submit");
-            Item<GUIItemButton>(prefab, "CancleBT", 0.7f, 0.1f, 0.2f, 0.08f, "Cancel");
+            // Above the AR screen's add-on row, so a tap here is not also a tap on an add-on button.
+            survey.SubmitButtonScr = Item<GUIItemButton>(prefab, "EnterBT", 0.4f, 0.35f, 0.2f, 0.08f, "Submit");
+            Item<GUIItemButton>(prefab, "CancleBT", 0.7f, 0.35f, 0.2f, 0.08f, "Cancel");
             return prefab;
         }
     }
