@@ -39,11 +39,12 @@ namespace Example
             poll.OptionsObjects = new List<GUIText>();
             Options(prefab, "Option", poll.Buttons, poll.OptionsObjects);
             poll.AnserViewData = new List<AnswerVewObjectData>();
-            // Each result count sits beside its option text, so it moves with the option's layout.
+            // Each result count sits a line under its option text and moves with it; the layout
+            // leaves that line free while the results show.
             for (int i = 0; i < 4; i++)
             {
                 GameObject option = poll.OptionsObjects[i].gameObject;
-                GUIText count = GText(option, "AnswerCount" + (i + 1), 0.15f, 0);
+                GUIText count = GText(option, "AnswerCount" + (i + 1), 0, -0.05f);
                 count.gameObject.SetActive(false);
                 poll.AnserViewData.Add(new AnswerVewObjectData { BGObject = Obj("AnswerBG" + (i + 1), option, false), TextObject = count });
             }
