@@ -72,7 +72,7 @@ namespace UnityEngine
                 byte[] b = bytes;
                 bool png = b.Length >= 24 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G';
                 Texture2D made = png ? new Texture2D(BigEndian(b, 16), BigEndian(b, 20)) : new Texture2D(8, 8);
-                made.name = Path.GetFileName(url);
+                made.name = Path.GetFileName(UnEscapeURL(url));
                 return made;
             }
         }
@@ -91,7 +91,7 @@ namespace UnityEngine
                     if (chunk == "data") { dataSize = BitConverter.ToInt32(b, i + 4); break; }
                 }
                 if (byteRate <= 0 || dataSize < 0) return null;
-                return new AudioClip { name = Path.GetFileNameWithoutExtension(url), length = (float)dataSize / byteRate };
+                return new AudioClip { name = Path.GetFileNameWithoutExtension(UnEscapeURL(url)), length = (float)dataSize / byteRate };
             }
         }
 
