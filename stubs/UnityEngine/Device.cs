@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -21,7 +20,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:0.0##}, {1:0.0##}, {2:0.0##})", x, y, z);
@@ -33,7 +31,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
     }
 
     public struct Rect
@@ -52,7 +49,6 @@ namespace UnityEngine
     public struct Color
     {
         public float r, g, b, a;
-        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     }
 
     public struct Touch
@@ -77,7 +73,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return Player.DeltaTime; } }
         public static float time { get { return (float)Player.time; } }
-        public static int frameCount { get { return Player.frame; } }
     }
 
     public static class Input
@@ -123,7 +118,6 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string levelName) { return Player.LoadSceneAsync(levelName); }
         public static void OpenURL(string url)
         {
-            Player.OpenedUrls.Add(url);
             Player.OutputSink("[open url] " + url);
         }
     }
@@ -136,7 +130,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Player.LogSink(message == null ? "Null" : message.ToString()); }
-        public static void LogError(object message) { Log(message); }
     }
 
     public class AsyncOperation

@@ -38,7 +38,6 @@ namespace UnityEngine
                         if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
     }
 
     public sealed class GameObject : Object
@@ -163,7 +162,6 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public void StartCoroutine(IEnumerator routine) { Player.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Player.StopCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 

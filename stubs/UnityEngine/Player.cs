@@ -55,12 +55,10 @@ namespace UnityEngine
         public static Action<string> OutputSink = line => Console.WriteLine(line);
 
         // What the app did that a person would see or hear outside the screen.
-        public static readonly List<string> OpenedUrls = new List<string>();
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static readonly List<KeyValuePair<Rect, Texture>> Drawn = new List<KeyValuePair<Rect, Texture>>();
 
         public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(o => o.InScene).ToArray(); } }
-        public static int PendingRequests { get { return requests.Count; } }
         public static bool Busy { get { return requests.Count > 0 || loading != null; } }
 
         public static void Reset()
@@ -68,7 +66,7 @@ namespace UnityEngine
             foreach (GameObject go in objects) go.destroyed = true;
             objects.Clear(); routines.Clear(); destroyQueue.Clear(); requests.Clear();
             keysDown.Clear(); nextKeys.Clear(); touches.Clear(); nextTouches.Clear();
-            OpenedUrls.Clear(); Exceptions.Clear(); Drawn.Clear();
+            Exceptions.Clear(); Drawn.Clear();
             mouseDown = nextMouseDown = false;
             loading = null; time = 0; frame = 0;
         }
