@@ -16,7 +16,7 @@ namespace Example
             AppArSCreenHandler screen = Add<AppArSCreenHandler>(prefab);
             screen.closeButton = Item<GUIItemButton>(prefab, "CloseBT", 0.92f, 0.92f, 0.1f, 0.1f, "X").gameObject;
             screen.LikeBT = Item<GUIItemButton>(prefab, "LikeBT", 0.1f, 0.1f, 0.12f, 0.1f, "Like").gameObject;
-            screen.likeCountText = GText(screen.LikeBT, "LikeCount", 0.1f, 0.16f);
+            screen.likeCountText = GText(screen.LikeBT, "LikeCount", 0, 0.6f);
             screen.CommentBT = Item<GUIItemButton>(prefab, "CommentBT", 0.3f, 0.1f, 0.12f, 0.1f, "Comments").gameObject;
             screen.ShareAssetBT = Item<GUIItemButton>(prefab, "ShareAssetBT", 0.5f, 0.1f, 0.12f, 0.1f, "Share").gameObject;
             screen.ShareExpBT = Item<GUIItemButton>(prefab, "ShareExpBT", 0.7f, 0.1f, 0.12f, 0.1f, "Tell a friend").gameObject;
