@@ -71,7 +71,6 @@ namespace UnityEngine
             if (isActive == value) return;
             isActive = value;
             if (value) Player.AwakeTree(this);
-            else Player.StopCoroutinesIn(this);
         }
 
         internal void Attach(Component c)

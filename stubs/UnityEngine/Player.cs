@@ -63,10 +63,10 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear(); routines.Clear(); destroyQueue.Clear(); requests.Clear();
+            ClearScene();
+            requests.Clear();
             keysDown.Clear(); nextKeys.Clear(); touches.Clear(); nextTouches.Clear();
-            Exceptions.Clear(); Drawn.Clear();
+            Exceptions.Clear();
             mouseDown = nextMouseDown = false;
             loading = null; time = 0; frame = 0;
         }
@@ -76,16 +76,21 @@ namespace UnityEngine
         // Replaces the whole scene (its assets too) by the one the named builder makes.
         public static void LoadScene(string name)
         {
+            ClearScene();
+            Building = true;
+            try { scenes[name](); }
+            finally { Building = false; }
+            foreach (GameObject go in objects.ToArray()) AwakeTree(go);
+        }
+
+        static void ClearScene()
+        {
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
             }
             objects.Clear(); routines.Clear(); destroyQueue.Clear(); Drawn.Clear();
-            Building = true;
-            try { scenes[name](); }
-            finally { Building = false; }
-            foreach (GameObject go in objects.ToArray()) AwakeTree(go);
         }
 
         internal static AsyncOperation LoadSceneAsync(string name)
@@ -265,6 +270,7 @@ namespace UnityEngine
 
         static bool Ready(Routine r)
         {
+            // A coroutine ends once its object is destroyed or deactivated.
             if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { r.done = true; return false; }
             if (r.waitingFor is WWW) return ((WWW)r.waitingFor).isDone;
             if (r.waitingFor is WaitForSeconds) return time >= r.resumeAt - 1e-6;
@@ -282,23 +288,6 @@ namespace UnityEngine
                 if (r.waitingFor is WaitForSeconds) r.resumeAt = time + ((WaitForSeconds)r.waitingFor).seconds;
             }
             catch (Exception e) { r.done = true; Report(e); }
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Routine r in routines) if (r.owner == (object)owner) r.done = true;
-        }
-
-        internal static void StopCoroutinesIn(GameObject go)
-        {
-            foreach (Routine r in routines)
-                if (r.owner.transform == go.transform || IsBelow(r.owner.transform, go.transform)) r.done = true;
-        }
-
-        static bool IsBelow(Transform t, Transform ancestor)
-        {
-            for (Transform p = t.parent; p != null; p = p.parent) if (p == (object)ancestor) return true;
-            return false;
         }
 
         internal static void Destroy(Object obj)
@@ -321,7 +310,6 @@ namespace UnityEngine
                 Component c = (Component)obj;
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
-                if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
             }
         }
 
@@ -329,11 +317,7 @@ namespace UnityEngine
         {
             go.destroyed = true;
             objects.Remove(go);
-            foreach (Component c in go.components)
-            {
-                c.destroyed = true;
-                if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
-            }
+            foreach (Component c in go.components) c.destroyed = true;
             foreach (Transform child in go.transform.children.ToArray()) MarkDestroyed(child.gameObject);
         }
     }
