@@ -125,8 +125,7 @@ public class ArAppContentManager : MonoBehaviour, ITrackableEventHandler
         if (AugmentationObject == null)
             return;
 
-        // Deactivates the object and disables renderers and colliders. ShowObject re-enables only
-        // the renderers and colliders, not the active flag.
+        // Deactivates the object and disables renderers and colliders. ShowObject undoes all three.
         AugmentationObject.SetActive(false);
         Renderer[] rendererComponents = AugmentationObject.GetComponentsInChildren<Renderer>();
         Collider[] colliderComponents = AugmentationObject.GetComponentsInChildren<Collider>();
@@ -194,6 +193,7 @@ public class ArAppContentManager : MonoBehaviour, ITrackableEventHandler
         if (AugmentationObject == null)
             return;
 
+        AugmentationObject.SetActive(true);
         Renderer[] rendererComponents = AugmentationObject.GetComponentsInChildren<Renderer>();
         Collider[] colliderComponents = AugmentationObject.GetComponentsInChildren<Collider>();
         foreach (Renderer component in rendererComponents)

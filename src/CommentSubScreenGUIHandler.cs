@@ -95,6 +95,8 @@ public class CommentSubScreenGUIHandler : MonoBehaviour
 			// the query string.
 			commentText = WWW.EscapeURL (commentText);
 			string url = GetSubmitURL (commentText);
+			// Each response echoes its own comment, even when another is sent before it arrives.
+			string sentComment = commentText;
 
 			StartCoroutine (GetServerResponse (url, (WWW www) => {
 				WebResponsePopupInfo popupInfo = WebResponsePopupInfo.GetDefault ();
@@ -113,7 +115,7 @@ public class CommentSubScreenGUIHandler : MonoBehaviour
 					Debug.Log(System.DateTime.Today.Date.ToString());
 					string noteComment = string.Empty;
 					noteComment += "Name : "+ ApplicationManager.Instance.GetCurrentRunningvent().NameOfUser +"\n";
-					noteComment += WWW.UnEscapeURL(commentText);
+					noteComment += WWW.UnEscapeURL(sentComment);
 					noteComment += "\n\t" + System.DateTime.Now.ToString("dd-MMMM-yyyy hh:mm tt") + "\n\n";
 					commentTextObject.text += noteComment;
 				}

@@ -43,6 +43,7 @@ public class DownLoadController : MonoBehaviour
                  }
                  break;
              case eMediaTypes.Unity3DObject:
+             case eMediaTypes.Unity3DObjectAndroid:
                  {
                      mediaPath = (_launchData as Unity3DObjectData).Url;
                  }
@@ -130,10 +131,6 @@ public class DownLoadController : MonoBehaviour
     IEnumerator DownLoadMedia(string url, string fullPath, DownLoadCallback callback)
     {
         WWW _www = new WWW(url);
-        if (!string.IsNullOrEmpty(_www.error))
-        {
-            ServicesErrorPopupHandler.ShowPopup("ERROR", "DownLoading Error", null);
-        }
         Debug.Log(" Loading From Local Progress =  " + _www.progress);
          calllBackDownLoad = LoadingBarHandler.Instance.InitLoadingBar("Downloading Media", _www);
         yield return _www;
@@ -147,6 +144,7 @@ public class DownLoadController : MonoBehaviour
         else
         {
             Debug.Log("Error : " + _www.error);
+            ServicesErrorPopupHandler.ShowPopup("ERROR", "DownLoading Error", null);
         }
 
     }

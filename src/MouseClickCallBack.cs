@@ -8,9 +8,9 @@ public class MouseClickCallBack : MonoBehaviour
 
 		public CallBack callBack;
 
-		void OnGUI(){
-			// Checked in OnGUI, so it can fire more than once per frame, since OnGUI runs several
-			// times per frame.
+		void Update(){
+			// Checked in Update, which runs once per frame, so one click fires once; OnGUI runs
+			// several times per frame.
 			if (Input.GetMouseButtonDown (0) &&  guiTexture.HitTest(Input.mousePosition)) {
 				Debug.Log ("Selected Item  is " + name);
 				if (callBack != null)

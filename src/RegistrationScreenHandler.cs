@@ -58,13 +58,15 @@ public class RegistrationScreenHandler : AlnoTroUI.GUIScreen {
 			password = PasswordField.text;
 			reenterpassword = ReenterPasswordField.text;
 
-			// Format checks come only from focus-lost events. This step checks only that each
-			// field is non-empty and that no recorded error remains. The values are reread here,
-			// so what OnDataFieldsEntered stored is overwritten.
+			// Format checks come only from focus-lost events. This step checks that each field is
+			// non-empty, that the confirmation still matches the password, which may have changed
+			// after it, and that no recorded error remains. The values are reread here, so what
+			// OnDataFieldsEntered stored is overwritten.
 			if (!string.IsNullOrEmpty (emailId) && !string.IsNullOrEmpty (mobileNo) &&
 				!string.IsNullOrEmpty (city) && !string.IsNullOrEmpty (userId) &&
 				!string.IsNullOrEmpty (password) && !string.IsNullOrEmpty (reenterpassword)) 
 			{
+				OnDataFieldsEntered (ReenterPasswordField);
 				if (errorsList.Count == 0) {
 					Debug.Log ("All fields properly entered data is ready to submit");
 

@@ -123,8 +123,9 @@ public class ServicesErrorPopupHandler : MonoBehaviour {
             {
                 MoveToShow();
             }
-            else
+            else if (currentTstate == PopupState.WaitingForMSG)
             {
+                // Hidden only if the finish callback did not show a popup of its own.
                 popupBlackBG.SetActive(false);
                 gameObject.SetActive(false);
             }

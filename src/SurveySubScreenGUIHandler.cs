@@ -200,8 +200,7 @@ public class SurveySubScreenGUIHandler : GUIItemsManager {
         if (meState != eGUI_ITEMS_MANAGER_STATE.Settled)
             return;
         if (item.name == "EnterBT") {
-            // surveyData stays null until the fetch succeeds, so submitting earlier dereferences
-            // null.
+            // Submit is enabled only once the fetch has filled surveyData.
             string QuestionID = surveyData.QuestionID;
             string Ans = "" + optionSelected;
             // The screen closes after the response whether or not the submit succeeded;
@@ -221,8 +220,9 @@ public class SurveySubScreenGUIHandler : GUIItemsManager {
         }
         else {
             // Any other item is taken to be an option toggle. Turning it off (selection index 0)
-            // disables submit again, but optionSelected still holds that option.
-            isDisabled = (item as GUIToggleButton).miCurrentSelectionIndex == 0;
+            // disables submit again, but optionSelected still holds that option. Without a fetched
+            // question there is nothing to answer, so submit stays disabled.
+            isDisabled = (item as GUIToggleButton).miCurrentSelectionIndex == 0 || surveyData == null;
             SubmitButtonScr.setDisabled(isDisabled);
 
             optionSelected = GetSlectedOption(item as GUIToggleButton);

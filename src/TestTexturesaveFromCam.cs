@@ -19,6 +19,7 @@ public class TestTextureSaveFromCam : MonoBehaviour {
 
     int CameIndex = 0;
     public Text _text; 
+    Texture2D photo;
 
 
     // Use this for initialization
@@ -35,9 +36,10 @@ public class TestTextureSaveFromCam : MonoBehaviour {
 
         if (Input.GetMouseButtonDown(0))
         {
-	        // Each click copies the current camera frame into a new texture; Apply uploads the
-	        // copied pixels.
-	        Texture2D photo = new Texture2D(TextureWeb.width, TextureWeb.height);
+	        // Each click copies the current camera frame into a new texture, in place of the last
+	        // photo, which is destroyed; Apply uploads the copied pixels.
+	        Destroy(photo);
+	        photo = new Texture2D(TextureWeb.width, TextureWeb.height);
 	        photo.SetPixels(TextureWeb.GetPixels());	
 	        photo.Apply();
 	        TargetPlaneForPhoto.renderer.material.mainTexture = photo;

@@ -24,6 +24,7 @@ public class VIdeoPlayerTemp : MonoBehaviour
         if (!result)
         {
             Debug.Log("Video Player Init Problem");
+            return;
         }
 
         videoPlayerHelper.Load(videoPath, playMod, playOnTextureImediatley, seekPosition);

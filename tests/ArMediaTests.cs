@@ -46,6 +46,12 @@ namespace Tests
                 Assert.DoesNotContain("TextHeading", screen);
                 app.Do("wait 3", "scan TXT1");
                 Assert.Equal(2, Asked(app, "TXT1"));
+
+                // Media for a new target cleans up the media still shown.
+                ((ArAppContentManager)UnityEngine.Object.FindObjectOfType(typeof(ArAppContentManager))).TargetCreated("AUD1");
+                screen = app.Do("wait 1");
+                Assert.DoesNotContain("TextHeading", screen);
+                Assert.Contains("slider AudioSlider", screen);
             }
         }
 
@@ -101,6 +107,30 @@ namespace Tests
                 app.Do("click CloseBT", "wait 3", "scan VID1");
                 Assert.Contains("renderer VideoPlayer on ImageTarget", app.Screen);
                 Assert.Single(app.Requests, r => r.Contains("clip.mp4"));
+            }
+        }
+
+        [Fact]
+        public void AFailedDownloadShowsItsErrorAndMediaClosedBeforeItsDownloadEndsLeavesNothing()
+        {
+            using (var app = Scanning())
+            {
+                foreach (string target in new[] { "OBJ2", "VID2" })
+                {
+                    Assert.Contains("text PopupMessage: DownLoading Error", app.Do("scan " + target));
+                    Assert.Equal("text PopupMessage: Starting New Scan\n", app.Do("wait 3", "key Escape"));
+                    app.Do("wait 3");
+                }
+                // Closed while its download runs (the media reply comes on the third frame): nothing
+                // that the download brings later is shown.
+                foreach (string target in new[] { "OBJ1", "VID1" })
+                {
+                    Player.Find("ARCamera").GetComponent<CloudRecoBehaviour>().CameraSees(target);
+                    Player.Run(0.1f);
+                    Assert.Equal("text PopupMessage: Starting New Scan\n", app.Do("key Escape"));
+                    app.Do("wait 3");
+                }
+                Assert.Empty(Player.Exceptions);
             }
         }
 
@@ -186,7 +216,17 @@ namespace Tests
         public void EachMediaTypeGetsItsController(eMediaTypes type, Type controller)
         {
             IMediaPlayControler player = AbstractMediaPlayControler.GetMediaPlayer(new TextMediaData { Type = type }, null);
+            new Closed().CleanUp();
             Assert.Equal(controller, player == null ? null : player.GetType());
+        }
+
+        // Closing it clears the factory's previous controller, as after media the app has closed, so
+        // the next request does not clean up a controller above, which was never played.
+        sealed class Closed : AbstractMediaPlayControler
+        {
+            public override void Play() { }
+            public override void Replay() { }
+            public override void CleanUp() { OnCleanup(); }
         }
 
         [Fact]
@@ -210,7 +250,7 @@ namespace Tests
 
                 content.Show3DObject();
                 content.OnTrackableStateChanged(TrackableBehaviour.Status.NOT_FOUND, TrackableBehaviour.Status.TRACKED);
-                Assert.False(media.activeSelf);
+                Assert.True(media.activeSelf && renderer.enabled);
 
                 content.isShowingVideoObject = true;
                 content.OnTrackableStateChanged(TrackableBehaviour.Status.TRACKED, TrackableBehaviour.Status.NOT_FOUND);

@@ -18,6 +18,7 @@ namespace Tests
                 screen = app.Do("type UserIdField asha", "type PasswordField wrong", "click Submit_Button");
                 Assert.Contains("text PopupMessage: Invalid login id or password", screen);
                 Assert.Contains("field UserIdField: asha", screen);
+                Assert.Contains(app.Requests, r => r.StartsWith("api/auth.jsp?uuid=") && r.EndsWith("&sessionid=S200 POST loginid=asha&password=wrong"));
 
                 Assert.Contains("field EmailId", app.Do("wait 3", "click Signup_Button"));
                 Assert.Contains("text EventName: Tech Expo", app.Do("click Cancel_Button", "click Back_Button"));
@@ -48,7 +49,12 @@ namespace Tests
                 Assert.Contains("text PopupMessage: Login id already exists", screen);
                 Assert.Contains("field EmailId", app.Do("wait 3"));
 
-                screen = app.Do("type UserId mira", "click Submit_Button");
+                // A password changed after its confirmation no longer matches it.
+                screen = app.Do("type UserId mira", "type Password pw2", "click Submit_Button");
+                Assert.Contains("text RegistrationError: Password should match", screen);
+                Assert.Single(app.Requests, r => r.StartsWith("api/reg.jsp"));
+
+                screen = app.Do("type Password pw1", "click Submit_Button");
                 Assert.Contains("text PopupMessage: Registration Successful", screen);
                 Assert.Contains(app.Requests, r => r.StartsWith(
                     "api/reg.jsp?userdata=username:mira,address:Pune,mobile:9123456780,emailid:mira@example.org,loginid:mira,password:pw1&sessionid=S200"));

@@ -127,6 +127,13 @@ namespace Tests
                 Assert.DoesNotContain("SurveyQuestion", screen);
                 Assert.Contains("SurveyQuestion", app.Do("wait 3", "click SurveyBT"));
                 Assert.DoesNotContain("SurveyQuestion", app.Do("click CancleBT"));
+
+                // With no question fetched, a chosen option leaves submit disabled.
+                app.ServerDown();
+                screen = app.Do("click SurveyBT", "click SurveyOption2", "click EnterBT");
+                Assert.Contains(" [x]", screen);
+                Assert.Contains("item EnterBT: Submit (disabled)", screen);
+                Assert.Empty(Player.Exceptions);
             }
         }
 

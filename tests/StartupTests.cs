@@ -95,6 +95,13 @@ namespace Tests
                 Assert.Contains("text PopupHeading: Second", app.Screen);
                 app.Do("wait 1.5");
                 Assert.DoesNotContain("Popup", app.Screen);
+
+                // A popup that a finish callback shows is seen, and the next one after it too.
+                ServicesErrorPopupHandler.ShowPopup("First", "one", null, () => ServicesErrorPopupHandler.ShowPopup("Next", "two"));
+                Assert.Contains("text PopupHeading: Next", app.Do("wait 3"));
+                app.Do("tap");
+                ServicesErrorPopupHandler.ShowPopup("Later", "three");
+                Assert.Contains("text PopupHeading: Later", app.Do("wait 0.5"));
             }
         }
 
@@ -107,7 +114,7 @@ namespace Tests
                 success.IsRequestSuccesPopup = true;
                 Assert.Equal("SUCCESS: ok", Popup(app, "{\"Response Code\":\"100\",\"Message\":\"ok\"}", success));
                 Assert.Null(Popup(app, "{\"Response Code\":\"100\",\"Message\":\"ok\"}", WebResponsePopupInfo.GetDefault()));
-                Assert.Equal("Invalid Field Values: bad", Popup(app, "{\"Response Code\":\"101\",\"Message\":\"bad\"}", WebResponsePopupInfo.GetDefault()));
+                Assert.Equal("Invalid Credentials: bad", Popup(app, "{\"Response Code\":\"101\",\"Message\":\"bad\"}", WebResponsePopupInfo.GetDefault()));
                 Assert.Null(Popup(app, "{\"Response Code\":\"102\",\"Message\":\"bad\"}", WebResponsePopupInfo.GetNull()));
                 Assert.Equal("FAILED: none", Popup(app, "{\"Response Code\":\"104\",\"Message\":\"none\"}", WebResponsePopupInfo.GetDefault()));
                 Assert.Null(Popup(app, "{\"Response Code\":\"999\",\"Message\":\"?\"}", success));

@@ -30,6 +30,8 @@ namespace Tests
         public string Screen { get { return Session.Screen(); } }
         public IReadOnlyList<string> Requests { get { return server.Requests; } }
 
+        public void ServerDown() { server.Dispose(); }
+
         public string Do(params string[] commands)
         {
             string screen = null;

@@ -115,9 +115,8 @@ namespace AlnoTro
 
                     if (responseData != null)
                     {
-                        // Codes 101, 102, 104 and 105 are gated by IsNetworkErrorPopup; 100 and
-                        // 103 are gated by IsRequestSuccesPopup. IsResponseErrorPopup is not read
-                        // here, and unknown codes show nothing.
+                        // Codes 101, 102, 104 and 105 are gated by IsResponseErrorPopup; 100 and
+                        // 103 are gated by IsRequestSuccesPopup. Unknown codes show nothing.
                         switch (responseData.ResponseCode)
                         {
                             case "100":
@@ -130,14 +129,14 @@ namespace AlnoTro
                                 }
                                 break;//----Success
                             case "101":
-                                if (info.IsNetworkErrorPopup)
+                                if (info.IsResponseErrorPopup)
                                 {
-                                    ServicesErrorPopupHandler.ShowPopup("Invalid Field Values", responseData.ResponseMsg, popupEntryCallBack, popupExitCallBack);
+                                    ServicesErrorPopupHandler.ShowPopup("Invalid Credentials", responseData.ResponseMsg, popupEntryCallBack, popupExitCallBack);
                                 }
                                 break;//----Failed
 
                             case "102":
-                                if (info.IsNetworkErrorPopup)
+                                if (info.IsResponseErrorPopup)
                                 {
                                     ServicesErrorPopupHandler.ShowPopup("Invalid Field Values", responseData.ResponseMsg, popupEntryCallBack, popupExitCallBack);
                                 }
@@ -151,7 +150,7 @@ namespace AlnoTro
                                 break;
 
                             case "104":
-                                if (info.IsNetworkErrorPopup)
+                                if (info.IsResponseErrorPopup)
                                 {
                                     ServicesErrorPopupHandler.ShowPopup(eResponseCode.FAILED, responseData.ResponseMsg, popupEntryCallBack, popupExitCallBack);
                                 }
@@ -159,7 +158,7 @@ namespace AlnoTro
 
                             case "105":
                                 {
-                                    if (info.IsNetworkErrorPopup)
+                                    if (info.IsResponseErrorPopup)
                                     {
                                         ServicesErrorPopupHandler.ShowPopup("ERROR", responseData.ResponseMsg, popupEntryCallBack, popupExitCallBack);
                                     }

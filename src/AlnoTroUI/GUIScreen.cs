@@ -31,9 +31,10 @@ namespace AlnoTroUI
 			// Init must run before DisableAllButtons or either DisableButton overload, because
 			// they iterate the list built here.
 			buttonsPtr = new List<Button> ();
-			// By default GetComponentsInChildren also returns a Button on this object itself and
-			// skips inactive children, so a button that is hidden when Init runs gets no listener.
-			foreach (Button button in transform.GetComponentsInChildren<Button>())
+			// GetComponentsInChildren also returns a Button on this object itself, and with true it
+			// takes inactive children too, so a button that is hidden when Init runs and shown later
+			// still gets its listener.
+			foreach (Button button in transform.GetComponentsInChildren<Button>(true))
 			{
 				buttonsPtr.Add (button);
 			}

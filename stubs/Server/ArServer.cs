@@ -99,18 +99,13 @@ namespace ArServerStub
                 string raw = ctx.Request.RawUrl ?? "/";
                 int q = raw.IndexOf('?');
                 string path = Uri.UnescapeDataString(q < 0 ? raw : raw.Substring(0, q));
-                var pairs = new List<KeyValuePair<string, string>>();
-                if (q >= 0)
-                    foreach (string part in raw.Substring(q + 1).Split('&', StringSplitOptions.RemoveEmptyEntries))
-                    {
-                        int eq = part.IndexOf('=');
-                        pairs.Add(new KeyValuePair<string, string>(
-                            WebUtility.UrlDecode(eq < 0 ? part : part.Substring(0, eq)),
-                            eq < 0 ? "" : WebUtility.UrlDecode(part.Substring(eq + 1))));
-                    }
+                var pairs = Pairs(q < 0 ? "" : raw.Substring(q + 1));
+                // A form POST's fields count as parameters too; the log shows them after " POST ".
+                var posted = Pairs(ctx.Request.HttpMethod == "POST" ? new StreamReader(ctx.Request.InputStream).ReadToEnd() : "");
                 string rel = path.StartsWith(Root, StringComparison.Ordinal) ? path.Substring(Root.Length) : null;
                 lock (gate)
-                    requests.Add((rel ?? path) + (pairs.Count > 0 ? "?" + string.Join("&", pairs.Select(p => p.Key + "=" + p.Value)) : ""));
+                    requests.Add((rel ?? path) + (pairs.Count > 0 ? "?" + Join(pairs) : "") + (posted.Count > 0 ? " POST " + Join(posted) : ""));
+                pairs.AddRange(posted);
 
                 if (rel == null)
                     Send(ctx, 404, R("104", "Not found"));
@@ -136,6 +131,21 @@ namespace ArServerStub
                 try { ctx.Response.Close(); } catch { }
             }
         }
+
+        static List<KeyValuePair<string, string>> Pairs(string query)
+        {
+            var pairs = new List<KeyValuePair<string, string>>();
+            foreach (string part in query.Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = part.IndexOf('=');
+                pairs.Add(new KeyValuePair<string, string>(
+                    WebUtility.UrlDecode(eq < 0 ? part : part.Substring(0, eq)),
+                    eq < 0 ? "" : WebUtility.UrlDecode(part.Substring(eq + 1))));
+            }
+            return pairs;
+        }
+
+        static string Join(List<KeyValuePair<string, string>> pairs) => string.Join("&", pairs.Select(p => p.Key + "=" + p.Value));
 
         static JsonObject R(string code, string message, JsonNode data = null)
         {

@@ -1,7 +1,9 @@
-// Stand-in for the Unity engine (see README): WWW doing real HTTP GETs and file:// reads, and the
-// media types it decodes (textures sized from a PNG header, audio clips timed from a WAV header, asset
-// bundles whose main asset is a blank placeholder object), plus renderers, cameras and audio sources.
+// Stand-in for the Unity engine (see README): WWW doing real HTTP GETs, form POSTs and file:// reads,
+// and the media types it decodes (textures sized from a PNG header, audio clips timed from a WAV
+// header, asset bundles whose main asset is a blank placeholder object), plus renderers, cameras and
+// audio sources.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -22,19 +24,23 @@ namespace UnityEngine
         bool done;
         AssetBundle bundle;
 
-        public WWW(string url)
+        public WWW(string url) : this(url, null) { }
+
+        // With a form, the request is a POST of its fields.
+        public WWW(string url, WWWForm form)
         {
             this.url = url;
-            task = Fetch(url);
+            task = Fetch(url, form);
             Player.requests.Add(this);
         }
 
-        async Task<byte[]> Fetch(string address)
+        async Task<byte[]> Fetch(string address, WWWForm form)
         {
             try
             {
                 if (address.StartsWith("file://")) return File.ReadAllBytes(address.Substring(7));
-                using (HttpResponseMessage response = await client.GetAsync(address).ConfigureAwait(false))
+                using (HttpResponseMessage response = form == null ? await client.GetAsync(address).ConfigureAwait(false)
+                    : await client.PostAsync(address, new FormUrlEncodedContent(form.fields)).ConfigureAwait(false))
                 {
                     byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -114,6 +120,12 @@ namespace UnityEngine
         public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 
         static int BigEndian(byte[] b, int at) { return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3]; }
+    }
+
+    public sealed class WWWForm
+    {
+        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
     }
 
     public sealed class AssetBundle : Object

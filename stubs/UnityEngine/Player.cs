@@ -305,12 +305,13 @@ namespace UnityEngine
                 go.transform.SetParent(null, false);
                 MarkDestroyed(go);
             }
-            else
+            else if (obj is Component)
             {
                 Component c = (Component)obj;
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
+            else obj.destroyed = true;
         }
 
         static void MarkDestroyed(GameObject go)

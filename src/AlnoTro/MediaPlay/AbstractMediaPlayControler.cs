@@ -67,6 +67,7 @@ namespace AlnoTro.MediaPlay
                 mediaPlayController.mediaData = mediaData;
                 mediaPlayController.arAppContentManager = arContentManager;
             }
+            prevMediaPlayControler = mediaPlayController;
 
 
             return mediaPlayController;

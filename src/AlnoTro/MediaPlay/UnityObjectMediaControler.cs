@@ -9,6 +9,7 @@ namespace AlnoTro.MediaPlay
         GameObject modelObject;
         AssetBundle assetsBundle;
 		bool ishideObject;
+        bool isCleanedUp;
 
         UnityObjectHideHandler setActiveHandler;
 
@@ -21,6 +22,12 @@ namespace AlnoTro.MediaPlay
             DownLoadController.Instance.DownLoadMedia(mediaData as DownLoadableMediaData, delegate(WWW www)
             {
                 Debug.Log("3D Object Is Loaded");
+                // Closed while downloading: the bundle is released and no model is made
+                if (isCleanedUp)
+                {
+                    www.assetBundle.Unload(true);
+                    return;
+                }
                 modelObject = Object.Instantiate(www.assetBundle.mainAsset) as GameObject;
 
                 //Scale down the object
@@ -42,9 +49,11 @@ namespace AlnoTro.MediaPlay
 
         public override void CleanUp()
         {
+            isCleanedUp = true;
            GameObject.Destroy(modelObject);
 			arAppContentManager.AugmentationObject = null;
-            assetsBundle.Unload(true);
+            if (assetsBundle != null)
+                assetsBundle.Unload(true);
             if (setActiveHandler != null)
             {
                 GameObject.Destroy(setActiveHandler);

@@ -17,9 +17,14 @@ namespace AlnoTro.MediaPlay
             GameObject videoPlayerObject = Object.Instantiate(arAppContentManager.VideoPlayerObjectPrefab) as GameObject;
             videoPlayerObject.GetComponent<ArVideoPlayer>().trackableBehaviour = arAppContentManager.trackableBehaviour;
             videoPlayerObject.transform.parent = this.arAppContentManager.trackableBehaviour.transform;
+            // Kept from the start, so a CleanUp before the download ends destroys the player
+            videoMainPlayer = videoPlayerObject.GetComponent<ArVideoPlayer>();
             // Start Downloading
             DownLoadController.Instance.DownLoadMedia(mediaData as DownLoadableMediaData, delegate(WWW www)
             {
+                // Destroyed by a CleanUp while downloading: nothing is left to play on
+                if (videoMainPlayer == null)
+                    return;
                 VideoScruberObject = Object.Instantiate(arAppContentManager.VideoScruberPrefab) as GameObject;
                 VideoScruberObject.GetComponent<VideoScruberHandler>().Init(videoPlayerObject.GetComponent<ArVideoPlayer>());
                 videoPlayerObject.GetComponent<ArVideoPlayer>().arAppContentManager = arAppContentManager;
@@ -32,7 +37,6 @@ namespace AlnoTro.MediaPlay
                 arAppContentManager.isShowingVideoObject = true;
             
                 arAppContentManager.ShowObject();
-                videoMainPlayer = videoPlayerObject.GetComponent<ArVideoPlayer>();
            
 
                 videoMainPlayer.SetUrl(videoPath, Vector2.zero);

@@ -111,9 +111,9 @@ namespace DranoLia.GUI{
 						Debug.Log ("Failed to Load URL :\n" + eventSelected.LogoImageUrl1);
 						Debug.Log (exec.ToString ());
 			}
+		}));
 
-				// The second logo starts downloading only after the first succeeds, so a failed
-				// first logo means the second one is never requested.
+				// The second logo downloads on its own, so a failed first logo does not hold it back.
 				StartCoroutine (
 				DownLoadImage (eventSelected.LogoImageUrl2, (Texture2D image2) => {	
 				try {
@@ -132,7 +132,6 @@ namespace DranoLia.GUI{
 				}
 				})
 				);
-		}));
 		}
 	
 		void OnSelectedObject(string objName){

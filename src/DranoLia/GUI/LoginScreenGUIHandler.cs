@@ -48,10 +48,13 @@ namespace DranoLia.GUI{
 		public void DoLogin(string userName , string password){
 			string uniqueId = SystemInfo.deviceUniqueIdentifier;
 			SearchResponse.EventDataInfo eventData = ApplicationManager.Instance.GetCurrentRunningvent ();
-			// Nulls become empty strings and every part is escaped, so the query string stays well
-			// formed.
-			loginURL = ApplicationManager.ServerIP +"api/auth.jsp?uuid=" + WWW.EscapeURL (uniqueId) + "&sessionid=" + WWW.EscapeURL (eventData.Sessionid) + "&loginid=" + WWW.EscapeURL (userName ?? string.Empty) + "&password=" + WWW.EscapeURL (password ?? string.Empty);
-			StartCoroutine (DOLogin (loginURL));
+			// The ids are escaped into the query string; the credentials, nulls as empty strings, go in
+			// the POST body, so the password stays out of URLs and the logs that keep them.
+			loginURL = ApplicationManager.ServerIP +"api/auth.jsp?uuid=" + WWW.EscapeURL (uniqueId) + "&sessionid=" + WWW.EscapeURL (eventData.Sessionid);
+			WWWForm credentials = new WWWForm ();
+			credentials.AddField ("loginid", userName ?? string.Empty);
+			credentials.AddField ("password", password ?? string.Empty);
+			StartCoroutine (DOLogin (loginURL, credentials));
 		}
 		
 		
@@ -67,9 +70,9 @@ namespace DranoLia.GUI{
 		{
 		}
 
-		IEnumerator DOLogin(string url)
+		IEnumerator DOLogin(string url, WWWForm form)
 		{
-				WWW www = new WWW(url);
+				WWW www = new WWW(url, form);
 				yield return www;
 				if (string.IsNullOrEmpty(www.error))
 				{
@@ -81,13 +84,11 @@ namespace DranoLia.GUI{
 								string token = jsonResp["Data"]["token"].ToString ();
 						
 								string responseMessage = jsonResp["Message"].ToString ();
-								// The token and user name are stored before the response code is
-								// checked, so a failed reply that still carries Data fields
-								// overwrites them.
-								ApplicationManager.Instance.GetCurrentRunningvent ().Token = token;
-								ApplicationManager.Instance.GetCurrentRunningvent().NameOfUser = jsonResp["Data"]["username"].ToString ();
-								// 100 is the only code that counts as success.
+								// 100 is the only code that counts as success, and only then are the
+								// token and user name stored.
 								if (responseCode == 100) {
+										ApplicationManager.Instance.GetCurrentRunningvent ().Token = token;
+										ApplicationManager.Instance.GetCurrentRunningvent().NameOfUser = jsonResp["Data"]["username"].ToString ();
 										Debug.Log("Login SUCCESS Going To App Screen");
 										ApplicationManager.Instance.arAppControler.InitArWithEvent(ApplicationManager.Instance.GetCurrentRunningvent ());
 										_screenManager.LoadScreen("AppARScreen");
