@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Issue 8: the poll media and the AR screen's add-ons (likes, comments, sharing, survey).
+    // The poll media and the AR screen's add-ons (likes, comments, sharing, survey).
     public class PollAddOnTests
     {
         static TestApp Scanning(string target)
