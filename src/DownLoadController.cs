@@ -60,8 +60,7 @@ public class DownLoadController : MonoBehaviour
         string _fullPath = GetMediaPath(_mediaName, type);
         Debug.Log(_fullPath);
         
-        bool flag = type == eMediaTypes.Unity3DObjectAndroid || type == eMediaTypes.Unity3DObject || type == eMediaTypes.AUDIO;
-        if (flag)
+        if (type == eMediaTypes.Unity3DObjectAndroid || type == eMediaTypes.Unity3DObject || type == eMediaTypes.AUDIO)
         {
             StartCoroutine(DownLoadMedia(_Url, _fullPath, callback));
             return;

@@ -446,7 +446,7 @@ public class PollQuestionGUIManager : GUIItemsManager
 
         public static string GetJsonStr(int pollid, int ans)
         {
-            JsonData data = (JsonData)JsonMapper.ToJson(new PollResulDataTemp("", 1) { pollid = pollid, answer = ans });
+            JsonData data = JsonMapper.ToJson(new PollResulDataTemp("", 1) { pollid = pollid, answer = ans });
             return data.ToString();
         }
     }

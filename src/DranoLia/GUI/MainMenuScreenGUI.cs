@@ -110,7 +110,7 @@ namespace DranoLia.GUI{
 				float lastBtnHeght = buttonList[buttonList.Count - 1].transform.position.y;
 				// Two pages per world unit of list height, rounded up; a drop of 1.2 gives 3
 				// pages.
-				int maxPages = (int)Math.Ceiling((double)((startPosition.y - lastBtnHeght)*2));
+				int maxPages = (int)Math.Ceiling((startPosition.y - lastBtnHeght)*2);
 
 				_Pages = maxPages;
 
