@@ -114,7 +114,7 @@ public class ARAppControler : MonoBehaviour
         }
         SearchResponse.EventDataInfo currentEvent = ApplicationManager.Instance.GetCurrentRunningvent();
         string deviceuid = SystemInfo.deviceUniqueIdentifier;
-        int TypeLike = 9;
+        int TypeLike = (int)eMediaTypes.LIKE;
         string send_URL = ApplicationManager.ServerIP + "api/save.jsp?uuid=" + WWW.EscapeURL(deviceuid) + "&token=" + WWW.EscapeURL(currentEvent.Token) + "&targetid=" +
                          WWW.EscapeURL(currentScanId) + "&type=" + TypeLike + action;
         StartCoroutine(PingForLike_ToSave(send_URL,callBack));

@@ -86,7 +86,7 @@ namespace DranoLia.GUI{
 								string responseMessage = jsonResp["Message"].ToString ();
 								// 100 is the only code that counts as success, and only then are the
 								// token and user name stored.
-								if (responseCode == 100) {
+								if (responseCode == (int)eResponseCode.SUCCESS) {
 										ApplicationManager.Instance.GetCurrentRunningvent ().Token = token;
 										ApplicationManager.Instance.GetCurrentRunningvent().NameOfUser = jsonResp["Data"]["username"].ToString ();
 										Debug.Log("Login SUCCESS Going To App Screen");
