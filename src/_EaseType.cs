@@ -4,7 +4,6 @@
 /// </summary>
 public enum _EaseType
 { 
-	// Fields
 	linear = 0,
 	easeInQuad = 1,
 	easeInCubic = 2,
